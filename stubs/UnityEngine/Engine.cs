@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine, which can't be had here: objects, hierarchy and frame loop.
+#pragma warning disable CS0660, CS0661 // equality stays by reference
 using System;
 using System.Collections;
 using System.Collections.Generic;
