@@ -53,7 +53,7 @@ public static class Game
         return State();
     }
 
-    // Press, begin, four frames of moving to X Y, then the drop.
+    // Press, begin, a frame at X Y, then the drop.
     static void Drag(float x, float y)
     {
         var icon = All<Dragging>().FirstOrDefault();
@@ -62,12 +62,9 @@ public static class Game
         var pointer = new PointerEventData { position = Input.mousePosition = from };
         icon.OnPointerDown(pointer);
         icon.OnBeginDrag(pointer);
-        for (int i = 1; i <= 4; i++)
-        {
-            pointer.position = Input.mousePosition = new Vector3(from.x + (x - from.x) * i / 4, from.y + (y - from.y) * i / 4, 0);
-            icon.OnDrag(pointer);
-            Frames(0.0625f);
-        }
+        pointer.position = Input.mousePosition = new Vector3(x, y, 0);
+        icon.OnDrag(pointer);
+        Frames(0.0625f);
         icon.OnEndDrag(pointer);
     }
 
@@ -96,7 +93,6 @@ public static class Game
 
         var path = Make("WayPoints").AddComponent<WayPoints>().transform;
         foreach (var (px, py) in new[] { (-6f, 4f), (5f, 4f), (5f, -4f), (-6f, -4f) }) Make("Point", path, px, py);
-        Make("HolyTree", null, -6, -4).AddComponent<holytree>();
 
         // Prefabs stay out of play; only their copies run.
         var prefabs = Make("Prefabs");

@@ -24,7 +24,6 @@ public class Object
     // References inside the copied hierarchy point at the copies; lists are the copy's own.
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
-        if (original == null) throw new ArgumentNullException(nameof(original));
         var map = new Dictionary<object, object>();
         var copy = Copy(original, null, map);
         foreach (var (from, to) in map.Where(p => p.Key is Component))
@@ -152,12 +151,11 @@ public static class Engine
         foreach (var r in routines.ToList())
         {
             routines.Remove(r);
-            if (!r.owner.gameObject.activeInHierarchy) continue;
             if (r.wait - Time.deltaTime > 0) routines.Add((r.owner, r.routine, r.wait - Time.deltaTime));
             else Resume(r.owner, r.routine);
         }
 
-        var colliders = Active<Collider2D>().Where(c => c.enabled).ToList();
+        var colliders = Active<Collider2D>();
         var now = new HashSet<(Collider2D, Collider2D)>();
         foreach (var a in colliders)
             foreach (var b in colliders)
@@ -165,7 +163,7 @@ public static class Engine
                     Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { contacts = new[] { new ContactPoint2D { collider = b, otherCollider = a } } });
         touching = now;
 
-        foreach (var a in Active<Animator>().Where(a => a.isActiveAndEnabled && a.state != null))
+        foreach (var a in Active<Animator>().Where(a => a.state != null))
             if (a.clips.TryGetValue(a.state, out var clip) && (a.time += Time.deltaTime) >= clip.length)
             {
                 a.state = null;

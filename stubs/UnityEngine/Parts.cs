@@ -78,7 +78,7 @@ public class Animator : Behaviour
 public class Collider2D : Behaviour
 {
     public float radius = 0.5f;
-    internal bool Reaches(Vector2 center, float range) => enabled && Vector2.Distance(center, transform.position) <= range + radius;
+    internal bool Reaches(Vector2 center, float range) => Vector2.Distance(center, transform.position) <= range + radius;
 }
 
 public class Collision2D { public ContactPoint2D[] contacts; }
