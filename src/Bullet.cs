@@ -28,6 +28,7 @@ public class Bullet : MonoBehaviour
             {
                 gameObject.SetActive(false);
                 enemy.GetComponent<Enemy>().Damage();
+                break;
             }
         }
     }

@@ -35,6 +35,7 @@ public class Dragging : MonoBehaviour, IPointerDownHandler, IBeginDragHandler, I
         transform.position = Input.mousePosition;
 
         Vector3 worldPosition = Camera.main.ScreenToWorldPoint(eventData.position);
+        worldPosition.z = 0;
         Debug.Log(worldPosition);
         if (worldObject != null)
         {
@@ -42,22 +43,24 @@ public class Dragging : MonoBehaviour, IPointerDownHandler, IBeginDragHandler, I
         }
     }
     /// <summary>
-    /// Drops a copy at the cursor, flattened to z 0 so the camera sees it, then returns the icon
-    /// and charges 5 cheese.
+    /// Drops a copy at the cursor, flattened to z 0 so the camera sees it, and charges 5 cheese
+    /// while the balance covers that; then returns the icon.
     /// </summary>
     public void OnEndDrag(PointerEventData eventData)
     {
-
-        var g = Instantiate(MouseObject, Input.mousePosition, Quaternion.identity);
-        g.transform.position = Camera.main.ScreenToWorldPoint(eventData.position);
-        // ScreenToWorldPoint keeps the camera's z, which would leave the copy at the camera plane.
-        g.transform.position = new Vector3(g.transform.position.x, g.transform.position.y, 0);
+        if (FindObjectsOfType<Cheese>()[0].AmountCheese >= 5)
+        {
+            var g = Instantiate(MouseObject, Input.mousePosition, Quaternion.identity);
+            g.transform.position = Camera.main.ScreenToWorldPoint(eventData.position);
+            // ScreenToWorldPoint keeps the camera's z, which would leave the copy at the camera plane.
+            g.transform.position = new Vector3(g.transform.position.x, g.transform.position.y, 0);
+            // Subtractig 5 from the cheese account when instanziating
+            Cheese.DecreaseAmountCheese();
+        }
 
 
         var up = GameObject.Find("AttackerMouse").transform.GetChild(1).GetComponent<Image>();
         up.enabled = false;
         transform.position = initialPosition;
-        // Subtractig 5 from the cheese account when instanziating
-        Cheese.DecreaseAmountCheese();
     }
 }

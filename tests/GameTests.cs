@@ -100,9 +100,12 @@ public class GameTests
         Assert.Contains("Cheese: 15", Game.Do("drag 400 480"));
         var placed = Defenders().Single();
         Assert.Equal("(0.00, 3.00, 0.00)", placed.transform.position.ToString());
+        Assert.Equal(0, GameObject.Find("Preview").transform.position.z);
         Assert.Equal("(740.00, 60.00, 0.00)", Object.FindObjectsOfType<Dragging>()[0].transform.position.ToString());
         Until(() => placed.bullet.gameObject.activeSelf);
         Assert.True(placed.bullet.transform.parent == placed.transform);
+        Object.FindObjectsOfType<Cheese>()[0].AmountCheese = 4;
+        Assert.Contains("defenders: 1 |", Game.Do("drag 400 480"));
     }
 
     [Fact]
