@@ -30,7 +30,7 @@ public class MouseActions : MonoBehaviour
         // re-enabled.
         while (isActiveAndEnabled)
         {
-            SearchEnmemy();
+            SearchEnemy();
             yield return new WaitForSeconds(1f);
         }
     }
@@ -63,7 +63,7 @@ public class MouseActions : MonoBehaviour
 
     }
 
-    private void SearchEnmemy()
+    private void SearchEnemy()
     {
         // Rebuilt from scratch so enemies that left or were destroyed drop out.
         enemiesInRange.Clear();
