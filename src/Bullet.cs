@@ -21,10 +21,10 @@ public class Bullet : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         Debug.Log("Collision" + collision);
-        foreach (ContactPoint2D col in collision.contacts)
+        foreach (ContactPoint2D contact in collision.contacts)
         {
             // Either side of the contact may be the enemy, depending on which collider reports it.
-            if (col.otherCollider.gameObject == enemy || col.collider.gameObject == enemy)
+            if (contact.otherCollider.gameObject == enemy || contact.collider.gameObject == enemy)
             {
                 gameObject.SetActive(false);
                 enemy.GetComponent<Enemy>().Damage();
