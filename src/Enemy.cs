@@ -37,12 +37,12 @@ public class Enemy : MonoBehaviour
     public void Damage()
     {
         health -= 50;
-        Vector3 scaleOfChildObject = transform.GetChild(0).transform.localScale;
+        Vector3 scaleOfChildObject = transform.GetChild(0).localScale;
         if (scaleOfChildObject.x > 0)
         {
             scaleOfChildObject.x -= 3;
         }
-        transform.GetChild(0).transform.localScale = scaleOfChildObject;
+        transform.GetChild(0).localScale = scaleOfChildObject;
         // Equality only; a health not divisible by 50 skips zero and the reward never fires.
         if (health == 0)
         {

@@ -25,7 +25,6 @@ public class MouseGet : MonoBehaviour, IPointerDownHandler
         GameObject bullet = GameObject.Find("Bullet");
         imageChild = transform.GetChild(0).GetComponent<Image>();
         var bulletInstanz = Instantiate(bullet, Input.mousePosition, Quaternion.identity);
-        imageChild = transform.GetChild(0).GetComponent<Image>();
         Debug.Log("Tower X:" + imageChild.transform.position.x);
         Debug.Log("Bullet X:" + bulletInstanz.transform.position.x);
         // Instantiated at the mouse's screen position, then moved onto the tower image.
